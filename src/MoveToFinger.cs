@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class MoveToFinger : MonoBehaviour
+{
+	void OnEnable()
+	{
+		FingerGestures.OnFingerDown += OnFingerDown;
+	}
+
+	void OnDisable()
+	{
+		FingerGestures.OnFingerDown -= OnFingerDown;
+	}
+
+	void OnFingerDown( int fingerIndex, Vector2 fingerPos )
+	{
+		transform.position = GetWorldPos( fingerPos );
+	}
+
+	Vector3 GetWorldPos( Vector2 screenPos )
+	{
+		var cam = Camera.main;
+		// The depth passed is the object's z distance from the main camera, so the object stays at
+		// that depth.
+		return cam.ScreenToWorldPoint( new Vector3( screenPos.x, screenPos.y, Mathf.Abs( transform.position.z - cam.transform.position.z ) ) );
+	}
+}

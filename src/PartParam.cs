@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PartParam : MonoBehaviour {
+
+
+	public void InitModel(){
+
+	}
+
+}

@@ -62,10 +62,12 @@ public class ABLoad : MonoBehaviour {
         }
     }
 
+    public string severURL = "https://assets.example/ANDROID/";//ProjectID 的资源地址
+
     public void ProjectID(string sceneid) {
-        string url = "https://assets.example/ANDROID/" + sceneid + ".u3d";
+        string url = severURL + sceneid + ".u3d";
         print("rrrr");
-        StartCoroutine(DownloadAndSave(url, sceneid));
+        StartCoroutine(DownloadAndSave(sceneid, url));
     }
 
 

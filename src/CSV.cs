@@ -149,7 +149,7 @@ public class CSV : MonoBehaviour
 
 
     /// <summary>
-    /// Rows end at CR or CRLF; a bare LF is not a row break and stays in the field. Quoted fields
+    /// Rows end at CR, CRLF or LF. Quoted fields
     /// may hold commas and line breaks, and a doubled quote inside quotes gives one quote.
     /// </summary>
     public static List<List<string>> CreateFile(string text)
@@ -212,6 +212,7 @@ public class CSV : MonoBehaviour
                         }
                         break;
                     case '\r':
+                    case '\n':
 
                         // An empty field is still added right after a comma or at a row start, so
                         // "a,\r" gives ["a", ""] and a blank line gives [""].
@@ -226,7 +227,7 @@ public class CSV : MonoBehaviour
 
                         fieldQuoted = true;
 
-                        if (i < text.Length - 1 && text[i + 1] == '\n')
+                        if (ch == '\r' && i < text.Length - 1 && text[i + 1] == '\n')
                         {
                             i++;
                         }

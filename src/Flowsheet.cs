@@ -55,7 +55,9 @@ public class Flow {
     #endregion
 
     public void AddEvent() {
-
+        foreach (GameObject model in Model) {
+            EventTriggerListener.Get(model).onClick += Flowsheet.Instence.OnClick;
+        }
     }
 }
 
@@ -109,6 +111,7 @@ public class Flowsheet : MonoBehaviour {
 
     void Awake() {
         Instence = this;
+        LoadData();
         Canvas c = FindObjectOfType<Canvas>();
         Transform Content = c.transform.Find("Right_Panel_cz/RithtList/Viewport/Content");
         Prompt = c.transform.Find("Bottom_Panel_cz/Tips").GetComponent<Text>();
@@ -130,10 +133,12 @@ public class Flowsheet : MonoBehaviour {
             imgsize.y *= t.text.Length / 8+1;
             bt.image.rectTransform.sizeDelta = imgsize;
             item.But = bt;
+            item.AddEvent();
         }
     }
 
     void Start() {
+        Init();
     }
 
     public enum WorkingState {
@@ -269,7 +274,7 @@ public class Flowsheet : MonoBehaviour {
           Prompt.text = "请遵守操作规范化流程！";
     }
 
-    private void OnClick(GameObject obj) {
+    public void OnClick(GameObject obj) {
         for (int i = 0; i < Sheet[nowFlow].Model.Count; i++) {
             if (obj == Sheet[nowFlow].Model[i]) {
                 if (State == WorkingState.Install) {
@@ -287,7 +292,7 @@ public class Flowsheet : MonoBehaviour {
     /// 加载数据
     /// </summary>
     public void LoadData() {
-        List<List<string>> csv = CSV.Parse(string.Empty);
+        List<List<string>> csv = CSV.Parse("Index");
         bool first = true;
         foreach (var table in csv) {
             if (first) {

@@ -38,7 +38,7 @@ public class MyTask  {
 	//结束任务
 	public void Stop()
 	{
-		taskstate.Stop = false;
+		taskstate.Stop = true;
 	}
 
 	//启动任务

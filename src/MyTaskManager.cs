@@ -92,7 +92,17 @@ public class MyTaskManager : MonoBehaviour {
 
 		public IEnumerator StartSubject()
 		{
-			yield return 0;
+			runing = true;
+			while (!stop) {
+				if (pause) {
+					yield return null;
+				} else if (subject.MoveNext ()) {
+					yield return subject.Current;
+				} else {
+					break;
+				}
+			}
+			runing = false;
 		}
 	}
 }

@@ -62,7 +62,6 @@ namespace UnityEngine {
             foreach (Type t in components.Where(t => t != typeof(RectTransform))) AddComponent(t);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf { get => activeSelf_; internal set => activeSelf_ = value; }
         public bool activeInHierarchy => activeSelf_ && !destroyed && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -111,7 +110,6 @@ namespace UnityEngine {
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
         internal virtual Component Copy() {
             Component c = (Component)MemberwiseClone();
@@ -126,7 +124,6 @@ namespace UnityEngine {
             get => enabled_;
             set { if (enabled_ != value) Engine.ChangeActivation(gameObject, () => enabled_ = value); }
         }
-        public bool isActiveAndEnabled => enabled_ && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour {

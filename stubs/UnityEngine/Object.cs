@@ -20,7 +20,7 @@ namespace UnityEngine {
         public static T Instantiate<T>(T original, Transform parent = null) where T : Object {
             GameObject copy = Copy((GameObject)(Object)original, parent);
             copy.name += "(Clone)";
-            copy.activeSelf = false;
+            copy.activeSelf_ = false;
             copy.SetActive(((GameObject)(Object)original).activeSelf);
             return (T)(Object)copy;
         }
@@ -28,7 +28,7 @@ namespace UnityEngine {
         static GameObject Copy(GameObject src, Transform parent) {
             bool rect = src.transform is RectTransform;
             GameObject go = new GameObject(src.name, rect ? new[] { typeof(RectTransform) } : new Type[0]);
-            go.activeSelf = src.activeSelf;
+            go.activeSelf_ = src.activeSelf_;
             go.transform.parent = parent;
             go.transform.position = src.transform.position;
             go.transform.localEulerAngles = src.transform.localEulerAngles;
@@ -62,7 +62,7 @@ namespace UnityEngine {
             foreach (Type t in components.Where(t => t != typeof(RectTransform))) AddComponent(t);
         }
 
-        public bool activeSelf { get => activeSelf_; internal set => activeSelf_ = value; }
+        public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => activeSelf_ && !destroyed && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         internal void Attach(Component c) {

@@ -46,7 +46,7 @@ public class ABLoad : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        time -= 0.015f;
+        time -= Time.deltaTime;
 
         if (time <= 0) {
             tex.text = "链接超时，即将返回上级菜单";
@@ -100,7 +100,7 @@ public class ABLoad : MonoBehaviour {
                 WWW w = new WWW(url);
                 yield return w;
 
-                if (w.isDone) {
+                if (w.isDone && string.IsNullOrEmpty(w.error)) {
                     time = 30f;
                     byte[] bytes = w.bytes;
                     int l = bytes.Length;
@@ -112,6 +112,8 @@ public class ABLoad : MonoBehaviour {
 
                 } else {
                     tex.text = w.progress.ToString(); //进度条
+                    w.Dispose();
+                    yield break;
                 }
 
                 yield return File.Exists(xmlPath);
@@ -125,6 +127,7 @@ public class ABLoad : MonoBehaviour {
                 System.GC.Collect();
                 AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 jc.GetStatic<AndroidJavaObject>("currentActivity").Call("finish");
+                yield break;
             }
         }
 
@@ -163,7 +166,7 @@ public class ABLoad : MonoBehaviour {
             w.Dispose();//销毁wWW对象
 
             Debug.Log("读取服务器版本信息");
-            xml = new XmlDocument();
+            XmlDocument xml = new XmlDocument();//服务端版本表，本地版本表仍在字段 xml 中
             xml.XmlResolver = null;
             set = new XmlReaderSettings();
             set.IgnoreComments = true; // 此行语句, 用来忽视 xml 文件中的注释(批注).
@@ -287,7 +290,7 @@ public class ABLoad : MonoBehaviour {
                 WWW w = new WWW(updateScenceDic[sceneid].scenceURL);
                 yield return w;
 
-                if (w.isDone) {
+                if (w.isDone && string.IsNullOrEmpty(w.error)) {
                     time = 30f;
                     byte[] bytes = w.bytes;
                     int l = bytes.Length;
@@ -299,6 +302,8 @@ public class ABLoad : MonoBehaviour {
                 } else {
                     tex.text = w.progress.ToString();
                     //加载进度
+                    w.Dispose();
+                    yield break;
                 }
 
                 yield return File.Exists(des);

@@ -124,10 +124,10 @@ public class Flowsheet : MonoBehaviour {
             Text t = but.GetComponentInChildren<Text>();
             if (State == WorkingState.Install) {
                 t.text = item.AnZhuang;
-                but.transform.SetAsLastSibling();
+                but.transform.SetAsFirstSibling();
             } else {
                 t.text = item.ChaiXie;
-                but.transform.SetAsFirstSibling();
+                but.transform.SetAsLastSibling();
             }
             Vector2 imgsize = bt.image.rectTransform.sizeDelta;
             imgsize.y *= t.text.Length / 8+1;
@@ -195,7 +195,7 @@ public class Flowsheet : MonoBehaviour {
     /// 按顺序播放
     /// </summary>
     public void OrderPlay() {
-        if (m_Ani.isPlaying || nowFlow < 0 || nowFlow >= Sheet.Count) return;
+        if (Ani.isPlaying || nowFlow < 0 || nowFlow >= Sheet.Count) return;
         Sheet[nowFlow].But.enabled = false;
         if (State == WorkingState.Install) {
             if(nowFlow + 1 < Sheet.Count) Sheet[nowFlow + 1].But.enabled = true;
@@ -257,6 +257,7 @@ public class Flowsheet : MonoBehaviour {
     public void Playback(Flow clip) {
         Prompt.text = clip.Describe2;
         AudioPlayer.PlayOneShot(clip.AZClip);
+        if (Ani.GetClip(clip.ChaiXie) == null) return;
         Ani[clip.ChaiXie].speed = -1;
         Ani[clip.ChaiXie].time = Ani[clip.ChaiXie].length;
         Ani.Play(clip.ChaiXie);

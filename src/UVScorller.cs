@@ -9,6 +9,7 @@ public class UVScorller : MonoBehaviour {
 
 	[HideInInspector]
 	private Vector2 m_V2=Vector2.zero;
+	private Vector2 m_Offset=Vector2.zero;
 
 	public ScorllType m_Scorlltype ;
 
@@ -29,9 +30,8 @@ public class UVScorller : MonoBehaviour {
 	void Update() {
 		if (IsPlayScorller) {
 			GetComponent<MeshRenderer> ().enabled = true;
-			// The offset comes from absolute time. At 10 s a speed of -0.5 gives -5, and reversing
-			// jumps it to +5.
-			Vector2 v2 =  Time.time* m_Speed;
+			// The offset moves on from where it is, so reversing turns it back smoothly.
+			Vector2 v2 = m_Offset += Time.deltaTime* m_Speed;
 			// Reading .material creates a per-renderer copy of the material.
 			m_Renderer.material.SetTextureOffset("_MainTex", v2);
 			m_Renderer.material.SetTextureOffset("_BumpMap", v2);

@@ -55,6 +55,29 @@ public class ABLoadTests : PlayerTest, IDisposable {
     }
 
     [Fact]
+    public void FailedDownloadsAreNotKept() {
+        File.Move(Path.Combine(Server, "list.xml"), Path.Combine(Server, "later.xml"));
+        Download();
+        Assert.False(File.Exists(Path.Combine(Local, "versionLog.xml")));
+        File.Move(Path.Combine(Server, "later.xml"), Path.Combine(Server, "list.xml"));
+        File.Move(Path.Combine(Server, "Scence01"), Path.Combine(Server, "later"));
+        Download();
+        Assert.False(File.Exists(Path.Combine(Local, "01")));
+        Assert.Contains("<isUpdate>false</isUpdate>", File.ReadAllText(Path.Combine(Local, "versionLog.xml")));
+        File.Move(Path.Combine(Server, "later"), Path.Combine(Server, "Scence01"));
+        Assert.Equal("球阀", Download());
+    }
+
+    [Fact]
+    public void SameVersionKeepsTheLocalMarksOfOtherScenes() {
+        string two = File.ReadAllText(Path.Combine(Server, "list.xml")).Replace("</updateScence>", "<Scence02><url>x</url><isUpdate>false</isUpdate></Scence02></updateScence>");
+        File.WriteAllText(Path.Combine(Server, "list.xml"), two);
+        File.WriteAllText(Path.Combine(Local, "versionLog.xml"), two.Replace("x</url><isUpdate>false", "x</url><isUpdate>true"));
+        Assert.Equal("球阀", Download());
+        Assert.DoesNotContain("<isUpdate>false</isUpdate>", File.ReadAllText(Path.Combine(Local, "versionLog.xml")));
+    }
+
+    [Fact]
     public void ProjectIdAsksTheServerSetting() {
         Load("ABLoad");
         File.Copy(Path.Combine(Server, "list.xml"), Path.Combine(Server, "01.u3d"));
@@ -82,7 +105,7 @@ public class ABLoadTests : PlayerTest, IDisposable {
     [Fact]
     public void NothingMovingTimesOutAndFinishes() {
         Load("ABLoad");
-        Frames(1900);
+        Frames(1700);
         Assert.False(Engine.ActivityFinished);
         Frames(250);
         Assert.Equal("链接超时，即将返回上级菜单", Text("Canvas/Tex"));

@@ -40,16 +40,16 @@ public class FlowsheetTests : PlayerTest {
         Assert.Equal(4f, ani["自动"].length, 3);
         Assert.Equal(1.5f, ani["拆卸阀盖"].length, 3);
         Assert.NotNull(ani.GetClip("打开阀门"));
-        Assert.Equal(new[] { "安装手轮", "安装阀盖", "装入阀杆" }, Buttons);
+        Assert.Equal(new[] { "装入阀杆", "安装阀盖", "安装手轮" }, Buttons);
     }
 
     [Fact]
     public void StepsPlayInOrderByButtonOrModel() {
         Load("截止阀");
-        Click(Content + "0");
+        Click(Content + "2");
         Assert.Equal("请遵守操作规范化流程！", Tips);
         Assert.Null(Playing);
-        Click(Content + "2");
+        Click(Content + "0");
         Assert.Equal(("取出阀杆", -1f, "装入阀杆和阀瓣"), (Playing.name, Playing.speed, Tips));
         Frames(100);
         Click("Model/阀盖");

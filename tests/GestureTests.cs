@@ -65,10 +65,10 @@ public class GestureTests : PlayerTest {
         flow.IsPlayScorller = true;
         Frames();
         float x = mat.GetTextureOffset("_MainTex").x;
-        Assert.Equal(-0.5f * Time.time, x, 3);
+        Assert.Equal(-0.5f / 60, x, 3);
         flow.Rollback(false);
         Frames();
-        Assert.Equal(0.5f * Time.time, mat.GetTextureOffset("_MainTex").x, 3);
+        Assert.Equal(x + 0.5f / 60, mat.GetTextureOffset("_MainTex").x, 3);
         flow.IsPlayScorller = false;
         Frames();
         Assert.False(Find("Flow").GetComponent<Renderer>().enabled);

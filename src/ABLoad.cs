@@ -102,8 +102,6 @@ public class ABLoad : MonoBehaviour {
 
                 if (w.isDone && string.IsNullOrEmpty(w.error)) {
                     time = 30f;
-                    byte[] bytes = w.bytes;
-                    int l = bytes.Length;
                     Debug.Log(xmlPath);
                     FileStream fs = File.Create(Application.persistentDataPath + "/" + xmlName);
                     fs.Write(w.bytes, 0, w.bytes.Length);
@@ -150,8 +148,6 @@ public class ABLoad : MonoBehaviour {
             if (w.isDone) {
 
                 time = 30f;
-                byte[] bytes = w.bytes;
-                int l = bytes.Length;
 
                 FileStream fs = File.Create(Application.persistentDataPath + "/" + xmlName);
                 fs.Write(w.bytes, 0, w.bytes.Length);
@@ -292,8 +288,6 @@ public class ABLoad : MonoBehaviour {
 
                 if (w.isDone && string.IsNullOrEmpty(w.error)) {
                     time = 30f;
-                    byte[] bytes = w.bytes;
-                    int l = bytes.Length;
 
                     FileStream fs = File.Create(Application.persistentDataPath + "/" + sceneid);
                     fs.Write(w.bytes, 0, w.bytes.Length);
@@ -358,15 +352,7 @@ public class ABLoad : MonoBehaviour {
 
 
     string getPersistentPath_for_www() {
-        string pathAfter = "file://";
-#if !UNITY_EDITOR && UNITY_ANDROID
-        pathAfter = "file://";//Android环境
-#endif
-#if (UNITY_EDITOR || !UNITY_ANDROID)
-        pathAfter = "file://";//非Android环境
-#endif
-        string pathBehind = Application.persistentDataPath + "/";
-        return pathBehind;
+        return Application.persistentDataPath + "/";
     }
     string getStreamingPath_for_www() {
         string pathAfter = "file://";

@@ -135,14 +135,11 @@ public class CSV : MonoBehaviour
     /// <returns>返回List<List<>></returns>  
     public static List<List<string>> Parse(string path, string encoding)
     {
-        string FilePath = string.Empty;   
-
-        FilePath = FieldPath + path;
+        string FilePath = FieldPath + path;
 
         print(FilePath);
         TextAsset binAsset = Resources.Load(FilePath, typeof(TextAsset)) as TextAsset; 
-        string ds=   binAsset.text;
-        return CreateFile(ds);
+        return CreateFile(binAsset.text);
 
     }
     #endregion

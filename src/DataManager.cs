@@ -24,7 +24,7 @@ public class DataManager : Singleton<DataManager> {
 
         foreach (XmlElement element in nodeList)
         {
-                if (element.GetAttribute("id") == GlobalControl.ProjectName.ToString())
+                if (element.GetAttribute("id") == GlobalControl.ProjectName)
                 {                  
                 foreach (XmlElement e1 in element)
                 {                  

@@ -77,7 +77,7 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 								// loses them too.
 								matStr = matStr.TrimEnd ("01".ToCharArray ());
 								for (int j = 1; j <= cunt; j++) {
-									if ((matStr + j.ToString ("D2")).ToString () == m_partName) {
+									if (matStr + j.ToString ("D2") == m_partName) {
 										m_operationNumber. Add (itemMgr.m_id);
 										break;
 									}
@@ -86,7 +86,7 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 								// "Pin1~3" matches Pin1 to Pin3.
 								matStr=matStr.TrimEnd("1".ToCharArray());
 								for (int j = 1; j <= cunt; j++) {
-									if ((matStr + j).ToString () == m_partName) {
+									if (matStr + j == m_partName) {
 										m_operationNumber.Add (itemMgr.m_id);
 										break;
 									}
@@ -117,7 +117,7 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 							if (matStr.Contains ("0")) {
 								matStr = matStr.TrimEnd ("01".ToCharArray ());
 								for (int j = 1; j <= cunt; j++) {
-									if ((matStr + j.ToString ("D2")).ToString () == m_partName) {
+									if (matStr + j.ToString ("D2") == m_partName) {
 										m_operationNumber. Add (itemMgr.m_id);
 										break;
 									}
@@ -125,7 +125,7 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 							} else {
 								matStr=matStr.TrimEnd("1".ToCharArray());
 								for (int j = 1; j <= cunt; j++) {
-									if ((matStr + j).ToString () == m_partName) {
+									if (matStr + j == m_partName) {
 										m_operationNumber.Add (itemMgr.m_id);
 										break;
 									}

@@ -15,7 +15,7 @@ public class Task
 	{
 		task = TaskManager.CreateTask(c);
 
-		task.Finished += new TaskManager.TaskState.FinishedHandler(TaskFinished);
+		task.Finished += TaskFinished;
 
 		if (autoStart)
 			Start();

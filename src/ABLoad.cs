@@ -219,7 +219,7 @@ public class ABLoad : MonoBehaviour {
                 string starPath = getPersistentPath_for_www() + xmlstarName;
 
                 yield return new WaitForSeconds(0.5f);
-                testCopy(starPath, xmlPath);
+                CopyFile(starPath, xmlPath);
 
                 yield return new WaitForSeconds(0.5f);
                 yield return File.Exists(xmlPath);
@@ -262,7 +262,7 @@ public class ABLoad : MonoBehaviour {
 
 
 
-    public void testCopy(string starPath, string toPath) {
+    public void CopyFile(string starPath, string toPath) {
 
 
         if (File.Exists(toPath)) {

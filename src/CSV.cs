@@ -22,7 +22,7 @@ public class CSV : MonoBehaviour
         }
     }       //文件夹路径  
     #endregion
-   public static CSV go;
+   public static CSV instance;
    private static string fieldPath = null;
     public List<TextAsset> TextFiles = new List<TextAsset>();
     public CSV()
@@ -31,15 +31,15 @@ public class CSV : MonoBehaviour
     }
 
     /// <summary>
-    /// The first instance becomes go, survives scene loads and loads the files; later instances
-    /// leave go unchanged.
+    /// The first one to wake becomes instance, survives scene loads and loads the files; later ones
+    /// leave instance unchanged.
     /// </summary>
     private void Awake()
     {
-        if(go==null)
+        if(instance==null)
         {
-            go = this;
-            DontDestroyOnLoad(go.gameObject);
+            instance = this;
+            DontDestroyOnLoad(instance.gameObject);
             LoadAllFile();
         }
     }
@@ -54,9 +54,9 @@ public class CSV : MonoBehaviour
             {
                 TextAsset ts = all[i] as TextAsset;
                 // Contains keeps repeated loads from adding the same asset twice.
-                if (!go.TextFiles.Contains(ts))
+                if (!instance.TextFiles.Contains(ts))
                 {
-                    go.TextFiles.Add(ts);
+                    instance.TextFiles.Add(ts);
                 }
             }
         }
@@ -72,11 +72,11 @@ public class CSV : MonoBehaviour
     {
         // Creates the holder on demand when no instance has woken yet, so Parse can be called
         // before any scene object exists.
-        if(go==null)
+        if(instance==null)
         {
-            go = new GameObject("CSV").AddComponent<CSV>();
-            DontDestroyOnLoad(go.gameObject);
-            go.LoadAllFile();
+            instance = new GameObject("CSV").AddComponent<CSV>();
+            DontDestroyOnLoad(instance.gameObject);
+            instance.LoadAllFile();
         }
 
 
@@ -92,16 +92,16 @@ public class CSV : MonoBehaviour
 
         // Matching is by prefix: path only has to start with the asset name, and the last match in
         // the list wins. When nothing matches or the text is empty, the callback is not called.
-        for (int i = 0; i < go.TextFiles.Count; i++)
+        for (int i = 0; i < instance.TextFiles.Count; i++)
         {
-            if (path.StartsWith(go.TextFiles[i].name))
+            if (path.StartsWith(instance.TextFiles[i].name))
             {
-                ts = go.TextFiles[i].text;
+                ts = instance.TextFiles[i].text;
             }
         }
         if (!string.IsNullOrEmpty(ts))
         {
-            List<List<string>> lis = CreateFile(ts);
+            List<List<string>> lis = ParseText(ts);
             if (lis !=null)
             {
                 if (callAction != null)
@@ -139,7 +139,7 @@ public class CSV : MonoBehaviour
 
         print(FilePath);
         TextAsset binAsset = Resources.Load(FilePath, typeof(TextAsset)) as TextAsset; 
-        return CreateFile(binAsset.text);
+        return ParseText(binAsset.text);
 
     }
     #endregion
@@ -149,7 +149,7 @@ public class CSV : MonoBehaviour
     /// Rows end at CR, CRLF or LF. Quoted fields
     /// may hold commas and line breaks, and a doubled quote inside quotes gives one quote.
     /// </summary>
-    public static List<List<string>> CreateFile(string text)
+    public static List<List<string>> ParseText(string text)
     {
         if (text == null)
         {

@@ -302,28 +302,28 @@ public class Flowsheet : MonoBehaviour {
             }
             if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == table[0]) {
                 Sheet.Clear();
-                List<List<string>> _scv = CSV.Parse(table[1] + ".csv");
-                bool _leven = false;
-                for (int i = 1; i < _scv.Count; i++) {
-                    if (_scv[i][0] == "此行以下为原理步骤"){
-                        _leven = true;
+                List<List<string>> _sheet = CSV.Parse(table[1] + ".csv");
+                bool _principle = false;
+                for (int i = 1; i < _sheet.Count; i++) {
+                    if (_sheet[i][0] == "此行以下为原理步骤"){
+                        _principle = true;
                         continue;
-                    }else if (_leven)
+                    }else if (_principle)
                     {
-                        if (i != _scv.Count - 1 && !_scv[i][0].Contains("打开") && !_scv[i][0].Contains("关闭")) {
+                        if (i != _sheet.Count - 1 && !_sheet[i][0].Contains("打开") && !_sheet[i][0].Contains("关闭")) {
                             continue;
                         }
                     }
                     Flow flow = new Flow();
-                    flow.ChaiXie = _scv[i][0];
-                    flow.Describe1 = _scv[i][1];
-                    flow.AnZhuang = _scv[i][2];
-                    flow.Describe2 = _scv[i][3];
-                    flow.StartFrame = int.Parse(_scv[i][4]);
-                    flow.EndFrame = int.Parse(_scv[i][5]);
+                    flow.ChaiXie = _sheet[i][0];
+                    flow.Describe1 = _sheet[i][1];
+                    flow.AnZhuang = _sheet[i][2];
+                    flow.Describe2 = _sheet[i][3];
+                    flow.StartFrame = int.Parse(_sheet[i][4]);
+                    flow.EndFrame = int.Parse(_sheet[i][5]);
                     Ani.AddClip(Ani.clip, flow.ChaiXie, flow.StartFrame, flow.EndFrame,false);
                     print(Ani[flow.ChaiXie].clip.length);
-                    string[] models = _scv[i][6].Split(",，".ToCharArray());
+                    string[] models = _sheet[i][6].Split(",，".ToCharArray());
                     for (int j = 0; j < models.Length; j++) {
                         if (models[j] == null) continue;
                         Transform trans = this.gameObject.transform.Find(models[j]);
@@ -331,7 +331,7 @@ public class Flowsheet : MonoBehaviour {
                             flow.Model.Add(trans.gameObject);
                         }
                     }
-                    if (_leven) {
+                    if (_principle) {
                         print("原理+1");
                     }else
                     Sheet.Add(flow);

@@ -69,14 +69,14 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 							break;
 						} else if (itemMgr.m_operationObj_C.Split ('，') [i].Contains ("~")) {
 							string matStr = itemMgr.m_operationObj_C.Split ('，') [i].Split ('~') [0];
-							int cunt = int.Parse (itemMgr.m_operationObj_C.Split ('，') [i].Split ('~') [1]);
+							int count = int.Parse (itemMgr.m_operationObj_C.Split ('，') [i].Split ('~') [1]);
 							//01
 							if (matStr.Contains ("0")) {
 								// "Bolt01~3" trims to "Bolt" and matches Bolt01 to Bolt03. TrimEnd
 								// strips every trailing 0 or 1, so a base ending in those digits
 								// loses them too.
 								matStr = matStr.TrimEnd ("01".ToCharArray ());
-								for (int j = 1; j <= cunt; j++) {
+								for (int j = 1; j <= count; j++) {
 									if (matStr + j.ToString ("D2") == m_partName) {
 										m_operationNumber. Add (itemMgr.m_id);
 										break;
@@ -85,7 +85,7 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 							} else {
 								// "Pin1~3" matches Pin1 to Pin3.
 								matStr=matStr.TrimEnd("1".ToCharArray());
-								for (int j = 1; j <= cunt; j++) {
+								for (int j = 1; j <= count; j++) {
 									if (matStr + j == m_partName) {
 										m_operationNumber.Add (itemMgr.m_id);
 										break;
@@ -112,11 +112,11 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 							break;
 						} else if (itemMgr.m_operationObj_A.Split ('，') [i].Contains ("~")) {
 							string matStr = itemMgr.m_operationObj_A.Split ('，') [i].Split ('~') [0];
-							int cunt = int.Parse (itemMgr.m_operationObj_A.Split ('，') [i].Split ('~') [1]);
+							int count = int.Parse (itemMgr.m_operationObj_A.Split ('，') [i].Split ('~') [1]);
 							//01
 							if (matStr.Contains ("0")) {
 								matStr = matStr.TrimEnd ("01".ToCharArray ());
-								for (int j = 1; j <= cunt; j++) {
+								for (int j = 1; j <= count; j++) {
 									if (matStr + j.ToString ("D2") == m_partName) {
 										m_operationNumber. Add (itemMgr.m_id);
 										break;
@@ -124,7 +124,7 @@ public class PartPoint : MonoBehaviour,IPointerClickHandler {
 								}	
 							} else {
 								matStr=matStr.TrimEnd("1".ToCharArray());
-								for (int j = 1; j <= cunt; j++) {
+								for (int j = 1; j <= count; j++) {
 									if (matStr + j == m_partName) {
 										m_operationNumber.Add (itemMgr.m_id);
 										break;

@@ -13,7 +13,7 @@ public class FlowsheetTests : PlayerTest {
 
     [Fact]
     public void CsvReadsQuotesLineBreaksAndEmptyFields() {
-        List<List<string>> rows = CSV.CreateFile("a,\"b,c\",\"say \"\"hi\"\"\nthere\"\r\n,x,\rlast\n");
+        List<List<string>> rows = CSV.ParseText("a,\"b,c\",\"say \"\"hi\"\"\nthere\"\r\n,x,\rlast\n");
         Assert.Equal(new[] { "a", "b,c", "say \"hi\"\nthere" }, rows[0]);
         Assert.Equal(new[] { "", "x", "" }, rows[1]);
         Assert.Equal(new[] { "last" }, rows[2]);
